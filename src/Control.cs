@@ -1041,7 +1041,7 @@ public class Control : MonoBehaviour {
 	public IEnumerator CageDown () {
 		
 		shakeEat = true;
-		StartCoroutine (CloudsDown());
+		StartCoroutine ("CloudsDown");
 		StartCoroutine (ShakeEat());
 		
 		float targ = 1.8f;

@@ -457,7 +457,7 @@ public class Lurch : MonoBehaviour {
 			monster.StartSeq();
 			transform.position = new Vector3(transform.position.x, transform.position.y, -2.45f);
 			if (!isTutorial) {
-				cScript.StartCoroutine(cScript.CageDown());
+				cScript.StartCoroutine("CageDown");
 			}
 			yield return new WaitForSeconds(0.3f);
 			var rSqueal = squeals[Random.Range(0, squeals.Length)];
