@@ -23,7 +23,6 @@ public class SpawnPool : MonoBehaviour {
 
 	/// <summary>Re-uses a despawned copy of the prefab, or makes one, and sends it OnSpawned.</summary>
 	public Transform Spawn (Transform prefab, Vector3 pos, Quaternion rot) {
-		prefabs.RemoveAll(t => !t);
 		Transform inst = null;
 		for (int i = 0; i < spawned.Count && inst == null; i++) {
 			if (spawned[i] && prefabs[i] == prefab && !spawned[i].gameObject.activeSelf) {
