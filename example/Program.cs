@@ -1,6 +1,7 @@
 // The start: does the engine's part. It registers the scenes in build order, loads the first one,
 // runs frames at 30 a second and passes taps and contacts read from standard input to the scripts.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -40,9 +41,9 @@ public static class Program {
 			Host.Run(x);
 		} else if (w.Length == 3 && Array.IndexOf(new[] { "enter", "leave", "hit", "stay", "part" }, c) >= 0) {
 			Contact(c, w[1], w[2]);
-		} else if (c == "load" && w.Length == 2) {
+		} else if (c == "load" && w.Length >= 2) {
 			try {
-				Host.Load(w[1]);
+				Host.Load(string.Join(" ", w, 1, w.Length - 1));
 			} catch (ArgumentException e) {
 				Host.Print(e.Message);
 			}
@@ -81,8 +82,11 @@ public static class Program {
 			string message = kind == "enter" ? "OnTriggerEnter" : "OnTriggerExit";
 			b.SendMessage(message, a.collider);
 			a.SendMessage(message, b.collider);
+		} else if (kind == "stay") {
+			Host.touching.Add(new KeyValuePair<Collider, Collider>(a.collider, b.collider));
 		} else {
-			string message = kind == "hit" ? "OnCollisionEnter" : kind == "stay" ? "OnCollisionStay" : "OnCollisionExit";
+			Host.touching.RemoveAll(p => p.Key.gameObject == a && p.Value.gameObject == b);
+			string message = kind == "hit" ? "OnCollisionEnter" : "OnCollisionExit";
 			a.SendMessage(message, new Collision(b.collider));
 			b.SendMessage(message, new Collision(a.collider));
 		}

@@ -333,6 +333,8 @@ public static class Scenes {
 		suck.AddComponent<ParticleSystem>();
 		suck.AddComponent<Suck>();
 		Portal(cage.transform, 1, -1, null);
+		Make("cM", cage.transform, 0, -1.5f, 0, "cM").AddComponent<BoxCollider>();
+		Make("bS", cage.transform, -1, 1.5f, 0, "bS").AddComponent<BoxCollider>().isTrigger = true;
 		Monster();
 		Make("cl", null, 0, -0.5f, 4, "cl");
 		Make("wl", null, 0, 0, 0, "wl");

@@ -31,12 +31,15 @@ namespace UnityEngine {
 		static Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static string pending;
+		/// <summary>Collisions that last: each physics step tells both sides until they part.</summary>
+		public static readonly List<KeyValuePair<Collider, Collider>> touching = new List<KeyValuePair<Collider, Collider>>();
 
 		/// <summary>Starts over with no objects, no scenes and the given screen.</summary>
 		public static void Reset (int width, int height) {
 			objects.Clear();
 			routines.Clear();
 			doomed.Clear();
+			touching.Clear();
 			scenes.Clear();
 			builders.Clear();
 			Errors.Clear();
@@ -106,6 +109,11 @@ namespace UnityEngine {
 			}
 			if (Time.timeScale > 0f) {
 				scripts.ForEach(s => { if (s.started && Runs(s)) Call(s, "FixedUpdate", null); });
+				touching.RemoveAll(p => !p.Key || !p.Value || !p.Key.gameObject.activeInHierarchy || !p.Value.gameObject.activeInHierarchy);
+				foreach (var p in touching.ToArray()) {
+					p.Key.gameObject.SendMessage("OnCollisionStay", new Collision(p.Value));
+					p.Value.gameObject.SendMessage("OnCollisionStay", new Collision(p.Key));
+				}
 			}
 			scripts.ForEach(s => { if (s.started && Runs(s)) Call(s, "Update", null); });
 			foreach (Coroutine r in routines.ToArray()) {
