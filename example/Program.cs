@@ -83,9 +83,11 @@ public static class Program {
 			b.SendMessage(message, a.collider);
 			a.SendMessage(message, b.collider);
 		} else if (kind == "stay") {
-			Host.touching.Add(new KeyValuePair<Collider, Collider>(a.collider, b.collider));
+			if (!Host.touching.Exists(p => p.Key == a.collider && p.Value == b.collider)) {
+				Host.touching.Add(new KeyValuePair<Collider, Collider>(a.collider, b.collider));
+			}
 		} else {
-			Host.touching.RemoveAll(p => p.Key.gameObject == a && p.Value.gameObject == b);
+			Host.touching.RemoveAll(p => p.Key == a.collider && p.Value == b.collider);
 			string message = kind == "hit" ? "OnCollisionEnter" : "OnCollisionExit";
 			a.SendMessage(message, new Collision(b.collider));
 			b.SendMessage(message, new Collision(a.collider));
