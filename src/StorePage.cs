@@ -258,6 +258,7 @@ public class StorePage : MonoBehaviour {
 		_canClick = true;
 		
 		PoolManager.Pools[ "GameStuff" ].Despawn(_alertInstance);
+		_alertInstance = null;
 	}
 	
 	IEnumerator FadeIn(){

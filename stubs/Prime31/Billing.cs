@@ -1,6 +1,6 @@
 // Stand-in for Prime31's Google Play billing plug-in (a billing service, not rebuilt): billing is
-// reported supported, product data arrives, and every purchase fails. Only code under tests/ may
-// set `paid` (or turn billing off) through the internal fields.
+// reported supported on the frame after init, product data arrives, and every purchase fails.
+// Only code under tests/ may set `paid` (or turn billing off) through the internal fields.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -29,7 +29,7 @@ public static class IAP {
 	internal static bool paid;
 
 	public static void init (string androidPublicKey) {
-		GoogleIABManager.Init(billingSupported);
+		Host.answers.Add(() => GoogleIABManager.Init(billingSupported));
 	}
 
 	public static void requestProductData (string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler) {

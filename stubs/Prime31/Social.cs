@@ -20,7 +20,10 @@ namespace Prime31 {
 	}
 
 	public static class Utils {
+		/// <summary>Writes the object, a list as its items, to the error output.</summary>
 		public static void logObject (object obj) {
+			if (obj is System.Collections.IEnumerable items && !(obj is string))
+				obj = "[" + string.Join(", ", System.Linq.Enumerable.Cast<object>(items)) + "]";
 			Console.Error.WriteLine(obj);
 		}
 	}

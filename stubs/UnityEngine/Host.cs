@@ -33,6 +33,8 @@ namespace UnityEngine {
 		static string pending;
 		/// <summary>Collisions that last: each physics step tells both sides until they part.</summary>
 		public static readonly List<KeyValuePair<Collider, Collider>> touching = new List<KeyValuePair<Collider, Collider>>();
+		/// <summary>A plug-in's answers that come back on the next frame, as from a service.</summary>
+		internal static readonly List<Action> answers = new List<Action>();
 
 		/// <summary>Starts over with no objects, no scenes and the given screen.</summary>
 		public static void Reset (int width, int height) {
@@ -40,6 +42,7 @@ namespace UnityEngine {
 			routines.Clear();
 			doomed.Clear();
 			touching.Clear();
+			answers.Clear();
 			scenes.Clear();
 			builders.Clear();
 			Errors.Clear();
@@ -100,6 +103,9 @@ namespace UnityEngine {
 			realTime += frameTime;
 			Time.deltaTime = frameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
+			Action[] due = answers.ToArray();
+			answers.Clear();
+			Array.ForEach(due, answer => answer());
 			List<MonoBehaviour> scripts = Scripts();
 			foreach (MonoBehaviour s in scripts) {
 				if (s.awoken && !s.started && Runs(s)) {
