@@ -117,9 +117,12 @@ public class SocialMediaPersistent : MonoBehaviour {
 			var list = new string[] { "publish_actions", "publish_stream" };
 			FacebookCombo.reauthorizeWithPublishPermissions (list, FacebookSessionDefaultAudience.Everyone); //get write permisions -> triggers callback on auth?
 		}
+		else //publish permission already granted
+			PlayerIsLoggedIn_FBPostToWall ();
 	}
 
 	void FBLoginFailed (P31Error error) {
+		fbPosting = false;
 		contacting = false;
 		_guiText.text = "Login Failed"; //update user
 	}

@@ -1,6 +1,7 @@
 // Stand-in for Prime31's Facebook and Twitter plug-ins (sign-in services, not rebuilt): login
-// succeeds at once, a post is printed with its text, and both are reported back through the same
-// events and completion handler the game listens to. Tests may set the internal error strings.
+// succeeds on the next frame, a post is printed with its text, and both are reported back through
+// the same events and completion handler the game listens to. Tests may set the internal error
+// strings.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -62,9 +63,11 @@ public static class FacebookCombo {
 	}
 
 	public static void loginWithReadPermissions (string[] readPermissions) {
-		if (loginError == null)
-			permissions.AddRange(readPermissions);
-		FacebookManager.Login(loginError);
+		Host.answers.Add(() => {
+			if (loginError == null)
+				permissions.AddRange(readPermissions);
+			FacebookManager.Login(loginError);
+		});
 	}
 
 	public static List<object> getSessionPermissions () {
@@ -123,8 +126,10 @@ public static class TwitterCombo {
 	}
 
 	public static void showLoginDialog () {
-		loggedIn = loginError == null;
-		TwitterManager.Login(loginError);
+		Host.answers.Add(() => {
+			loggedIn = loginError == null;
+			TwitterManager.Login(loginError);
+		});
 	}
 
 	public static void postStatusUpdate (string status) {

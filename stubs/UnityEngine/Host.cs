@@ -38,6 +38,7 @@ namespace UnityEngine {
 
 		/// <summary>Starts over with no objects, no scenes and the given screen.</summary>
 		public static void Reset (int width, int height) {
+			objects.FindAll(g => g.transform.parentT == null).ForEach(DestroyNow);
 			objects.Clear();
 			routines.Clear();
 			doomed.Clear();
@@ -78,14 +79,17 @@ namespace UnityEngine {
 			Application.loadedLevelName = name;
 			Application.loadedLevel = scenes.IndexOf(name);
 			Print("load " + name);
+			int kept = objects.Count;
 			building = true;
 			try {
 				builders[name]();
 			} finally {
 				building = false;
 			}
-			foreach (GameObject g in objects.ToArray()) {
-				Wake(g);
+			foreach (GameObject g in objects.GetRange(kept, objects.Count - kept)) {
+				if (g.transform.parentT == null) {
+					Wake(g);
+				}
 			}
 		}
 
