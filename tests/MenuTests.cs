@@ -26,7 +26,7 @@ public class MenuTests : Play {
 		Assert.Equal(3, Stars());
 		Assert.Equal(score, Score("Act 1 1"));
 		More("tap next;wait 2");
-		Assert.EndsWith("load Act 1 2\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load Act 1 2\n", Out);
 	}
 
 	[Fact]
@@ -56,28 +56,28 @@ public class MenuTests : Play {
 		More("tap skipPanel;wait 2");
 		Assert.Equal(2, PlayerPrefs.GetInt("Skips"));
 		Assert.Equal(7000f, Score("Act 1 1"));
-		Assert.EndsWith("load Act 1 2\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load Act 1 2\n", Out);
 	}
 
 	[Fact]
 	public void WithNoSkipsTheSkipGoesToTheStoreAndABeatenLevelGoesOnFree () {
 		Run(ToLevel + Lose + "tap skipPanel;wait 2", ("Skips", 0));
-		Assert.EndsWith("load Store\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load Store\n", Out);
 		Assert.Equal(-1f, Score("Act 1 1"));
 		Run(ToLevel + Lose + "show;tap skipPanel;wait 2", ("Act 1 1oldScore", 5000));
 		Assert.Contains("skipNextText: NEXT", Out);
-		Assert.EndsWith("load Act 1 2\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load Act 1 2\n", Out);
 		Assert.Equal(0, PlayerPrefs.GetInt("Skips"));
 		Run(ToLevel + Lose + "tap storePanel;wait 2");
-		Assert.EndsWith("load Store\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load Store\n", Out);
 	}
 
 	[Fact]
 	public void TheLastLevelLeadsToTheEndScreenOnlyWithAllThreeActsDone () {
 		const string LastLevel = ToMenu + "load Act 1 2;wait 2;";
 		Run(LastLevel + Win(0) + "tap next;wait 2", ("Act 1 20highScore", 7000), ("Act 3 20oldScore", 9000));
-		Assert.EndsWith("load LevSelect\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load LevSelect\n", Out);
 		Run(LastLevel + Win(0) + "tap next;wait 2", ("Act 2 20oldScore", 7000));
-		Assert.EndsWith("load EndScreen\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load EndScreen\n", Out);
 	}
 }

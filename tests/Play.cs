@@ -39,7 +39,11 @@ public abstract class Play : IDisposable {
 	/// <summary>From the splash to the main menu.</summary>
 	protected const string ToMenu = "wait 4;tap beginCollider;wait 2;";
 
-	protected string Out { get { return output.ToString(); } }
+	/// <summary>Everything printed so far, with "\n" line ends.</summary>
+	protected string Out { get { return output.ToString().Replace("\r", ""); } }
+
+	/// <summary>The text of the shown alert, or null when none is up.</summary>
+	protected static string Alert { get { return Host.Find("guiT") ? Get<TextMesh>("guiT").text : null; } }
 
 	protected static T Get<T> (string name) where T : class {
 		return Host.Find(name).GetComponent<T>();

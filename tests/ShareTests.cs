@@ -4,8 +4,6 @@ using Xunit;
 public class ShareTests : Play {
 	const string Won = ToMenu + "load Act 1 1;wait 2;tap 100 400;enter b portal;wait 6;";
 
-	static string Alert { get { return Host.Find("guiT") ? Get<TextMesh>("guiT").text : null; } }
-
 	static int Shares { get { return PlayerPrefs.GetInt("SocialMediaShares"); } }
 
 	/// <summary>Taps a share button and waits for the answer, returning the alert's text.</summary>

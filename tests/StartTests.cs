@@ -5,7 +5,7 @@ public class StartTests : Play {
 	[Fact]
 	public void SplashLeadsThroughHeadphonesToTheMenuWithMusicOn () {
 		Run(ToMenu + "show");
-		Assert.Contains("load Splash\nload Headphones\nload MainMenu\n", Out.Replace("\r", ""));
+		Assert.Contains("load Splash\nload Headphones\nload MainMenu\n", Out);
 		Assert.Contains("musicText: On", Out);
 		Assert.True(Host.Find("bgm").GetComponent<AudioSource>().isPlaying);
 		Assert.Equal(1, PlayerPrefs.GetInt("TimesOpened"));
@@ -41,9 +41,9 @@ public class StartTests : Play {
 	[Fact]
 	public void PlayGoesToTheTutorialUntilItIsDoneThenToLevelSelect () {
 		Run(ToMenu + "tap play;wait 2");
-		Assert.EndsWith("load Tutorial\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load Tutorial\n", Out);
 		Run(ToMenu + "tap play;wait 2", ("Tut", 1));
-		Assert.EndsWith("load LevSelect\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load LevSelect\n", Out);
 	}
 
 	[Fact]
@@ -62,7 +62,7 @@ public class StartTests : Play {
 		Assert.True(Host.Find("bgm").audio.isPlaying);
 		Assert.Contains("open url market:", Out);
 		Assert.Contains("open url http:", Out);
-		Assert.EndsWith("quit\n", Out.Replace("\r", ""));
+		Assert.EndsWith("quit\n", Out);
 	}
 
 	[Fact]

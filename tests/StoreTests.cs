@@ -4,8 +4,6 @@ using Xunit;
 public class StoreTests : Play {
 	const string ToStore = ToMenu + "tap storeCol;wait 2;";
 
-	static string Alert { get { return Host.Find("guiT") ? Get<TextMesh>("guiT").text : null; } }
-
 	[Fact]
 	public void UnpaidPacksFailContinueClosesTheAlertAndTheMenuLeaves () {
 		Run(ToStore + "show;tap _3Skip;wait 0.5");
@@ -22,7 +20,7 @@ public class StoreTests : Play {
 		Assert.Equal("Purchase Failed", Alert);
 		More("tap theGUI;wait 0.5;tap _menu;wait 2");
 		Assert.Equal(3, PlayerPrefs.GetInt("Skips"));
-		Assert.EndsWith("load MainMenu\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load MainMenu\n", Out);
 	}
 
 	[Fact]

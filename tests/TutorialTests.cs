@@ -20,7 +20,7 @@ public class TutorialTests : Play {
 		Assert.True(Tutorial.p1);
 		Assert.Equal(315f, Angle(1), 0);
 		More("hit b bl;wait 3");
-		Assert.EndsWith("load LevSelect\n", Out.Replace("\r", ""));
+		Assert.EndsWith("load LevSelect\n", Out);
 		Assert.Equal(1, PlayerPrefs.GetInt("Tut"));
 	}
 
