@@ -1104,12 +1104,12 @@ public class Control : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Saves the current volume, then takes 0.1 off it each frame; a volume of 1 reaches 0 in ten
-	/// frames.
+	/// Saves the current volume, then takes 0.1 off it each frame while paused; a volume of 1
+	/// reaches 0 in ten frames.
 	/// </summary>
 	IEnumerator FadeBGM () {
 		bgmVolume = bgmAudio.volume;
-		while (bgmAudio.volume > 0f) {
+		while (bgmAudio.volume > 0f && paused) {
 			bgmAudio.volume -=.1f;
 			yield return null;
 		}
@@ -1150,6 +1150,8 @@ public class Control : MonoBehaviour {
 			StartCoroutine(FadeBGM());
 		}
 		yield return new WaitForSeconds(0.25f);
+		// An Unpause during the wait has already undone this pause.
+		if (!paused) yield break;
 		// From here time is frozen, so the menu slide and the other deltaTime easing in Update
 		// stop.
 		Time.timeScale = 0f;

@@ -209,13 +209,13 @@ public class Lurch : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Lowers the spin by 80 per frame until it is no longer positive; from the 1000 set on contact
+	/// Lowers the spin by 80 per frame until it stops at 0; from the 1000 set on contact
 	/// this takes 13 frames.
 	/// </summary>
 	IEnumerator SlowRotate() {
 		speedUp = false;
 		while (rotateSpeed > 0) {
-			rotateSpeed -= 80;
+			rotateSpeed = rotateSpeed > 80 ? rotateSpeed - 80 : 0;
 			yield return null;
 		}
 	}
@@ -282,7 +282,7 @@ public class Lurch : MonoBehaviour {
 		var rSplat = lS[Random.Range(0, lS.Length)];
 		var newS = PoolManager.Pools["GameStuff"].Spawn(rSplat.transform, t.position + new Vector3(0, 0, -9), Quaternion.identity);
 		newS.GetComponent<tk2dAnimatedSprite>().Play();
-		newS.GetComponentInChildren<tk2dAnimatedSprite>().Play();
+		newS.GetComponentsInChildren<tk2dAnimatedSprite>()[1].Play();
 		newS.GetComponent<tk2dSprite>().scale = new Vector3(2.2f, 2.2f, 1);
 		woodSpray.transform.parent = null;
 		woodSpray.enableEmission = false;

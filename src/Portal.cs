@@ -81,7 +81,7 @@ public class Portal : MonoBehaviour {
 				cScript = Camera.main.GetComponent<Control>();
 				glob = cScript.ball;
 			}
-			chGlob = glob.GetComponentInChildren<Rigidbody>();
+			chGlob = glob.GetComponentsInChildren<Rigidbody>()[1];
 			globT = glob.transform;
 		}
 

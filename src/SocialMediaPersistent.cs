@@ -137,6 +137,7 @@ public class SocialMediaPersistent : MonoBehaviour {
 	}
 
 	void FBPostFailed (P31Error error) {
+		fbPosting = false;
 		contacting = false;
 		_guiText.text = "Post Failed";
 	}

@@ -45,7 +45,7 @@ public class Spring : MonoBehaviour {
 		anim.Play("V1"); //bounce spring
 		aud.Play();
 		r.velocity = t.TransformDirection(new Vector3(0, speed, 0)); //actually do the spring bounce
-		r.GetComponentInChildren<Rigidbody>().velocity = r.velocity; //need to set up child to update as well as ball does not rotate, so kept flat childed
+		r.GetComponentsInChildren<Rigidbody>()[1].velocity = r.velocity; //need to set up child to update as well as ball does not rotate, so kept flat childed
 		yield return new WaitForSeconds(0.2f); //wait for anim to end
 		springing = false;
 	}

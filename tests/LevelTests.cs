@@ -69,6 +69,7 @@ public class LevelTests : Play {
 		Transform ball = Host.Find("b").transform;
 		Assert.Equal(Host.Find("point").transform.position.y, ball.position.y, 3);
 		Assert.True(Level.ball.velocity.magnitude > 9f);
+		Assert.Equal(Level.ball.velocity.y, Get<Rigidbody>("eyes").velocity.y);
 		More("enter b suck");
 		Assert.True(Host.Find("suck").GetComponent<ParticleSystem>().isPlaying);
 		More("leave b suck;enter b e2;wait 0.5");
