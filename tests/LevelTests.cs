@@ -2,8 +2,6 @@ using UnityEngine;
 using Xunit;
 
 public class LevelTests : Play {
-	const string ToLevel = ToMenu + "load Act 1 1;wait 2;";
-
 	static Control Level { get { return Camera.main.GetComponent<Control>(); } }
 
 	[Fact]

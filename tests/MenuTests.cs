@@ -2,7 +2,6 @@ using UnityEngine;
 using Xunit;
 
 public class MenuTests : Play {
-	const string ToLevel = ToMenu + "load Act 1 1;wait 2;";
 	const string Lose = "tap 100 400;wait 16;";
 
 	static float Score (string level) { return PlayerPrefs.GetFloat(level + "highScore", -1f); }

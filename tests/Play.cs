@@ -39,6 +39,9 @@ public abstract class Play : IDisposable {
 	/// <summary>From the splash to the main menu.</summary>
 	protected const string ToMenu = "wait 4;tap beginCollider;wait 2;";
 
+	/// <summary>From the splash to the first level.</summary>
+	protected const string ToLevel = ToMenu + "load Act 1 1;wait 2;";
+
 	/// <summary>Everything printed so far, with "\n" line ends.</summary>
 	protected string Out { get { return output.ToString().Replace("\r", ""); } }
 

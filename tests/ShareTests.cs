@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 public class ShareTests : Play {
-	const string Won = ToMenu + "load Act 1 1;wait 2;tap 100 400;enter b portal;wait 6;";
+	const string Won = ToLevel + "tap 100 400;enter b portal;wait 6;";
 
 	static int Shares { get { return PlayerPrefs.GetInt("SocialMediaShares"); } }
 
