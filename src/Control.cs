@@ -195,7 +195,7 @@ public class Control : MonoBehaviour {
 	
 	private GameObject[] l;
 	
-	private Color targLoadBlocker = new Color(0,0,0,0);
+	private Color targColorFilter = new Color(0,0,0,0);
 	
 	/// <summary>
 	/// Scale that FlashScore eases the score panel toward; FlashScoreTarg swings it between 1.1 and
@@ -568,7 +568,7 @@ public class Control : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Tints colorFilter by filterColor; case 0 and any other value leave targLoadBlocker at
+	/// Tints colorFilter by filterColor; case 0 and any other value leave targColorFilter at
 	/// transparent black.
 	/// </summary>
 	void SetFilter () {
@@ -577,20 +577,20 @@ public class Control : MonoBehaviour {
 			
 			break;
 		case 1:		//Violet
-			targLoadBlocker = new Color32(0x51, 0x17, 0x50, 0x42);
+			targColorFilter = new Color32(0x51, 0x17, 0x50, 0x42);
 			
 			break;
 		case 2:		//Yellow
-			targLoadBlocker = new Color32(0x77, 0x4a, 0x00, 0x49);
+			targColorFilter = new Color32(0x77, 0x4a, 0x00, 0x49);
 			
 			break;
 		case 3:		//Cyan
-			targLoadBlocker = new Color32(0x32, 0x41, 0x50, 0x56);
+			targColorFilter = new Color32(0x32, 0x41, 0x50, 0x56);
 			
 			break;
 		}
 		
-		colorFilter.color = targLoadBlocker;
+		colorFilter.color = targColorFilter;
 	}
 	
 	/// <summary>
