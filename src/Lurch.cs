@@ -287,11 +287,9 @@ public class Lurch : MonoBehaviour {
 		woodSpray.transform.parent = null;
 		woodSpray.enableEmission = false;
 		if (isTutorial) {
-			GameObject newG;
-			newG = newS.gameObject;
 			// OnSpawned is called by hand because the component is added after the pool spawn has
 			// already happened.
-			FadeSplats newFade = newG.AddComponent<FadeSplats>();
+			FadeSplats newFade = newS.gameObject.AddComponent<FadeSplats>();
 			newFade.tutorial = true;
 			newFade.OnSpawned();
 		}
@@ -361,7 +359,7 @@ public class Lurch : MonoBehaviour {
 		
 	// Update is called once per frame
 	void Update () {
-		spikes.Rotate (new Vector3(0, 0, 1) * (float)rotateSpeed * Time.deltaTime);
+		spikes.Rotate (new Vector3(0, 0, 1) * rotateSpeed * Time.deltaTime);
 	}
 
 	/// <summary>
