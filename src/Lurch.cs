@@ -8,7 +8,6 @@
  */
 using UnityEngine;
 using System.Collections;
-using P31RestKit;
 
 public class Lurch : MonoBehaviour {
 	

@@ -6,11 +6,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace P31RestKit {
-	// Lurch imports this namespace; none of its types are used.
-	class RestKit {}
-}
-
 namespace Prime31 {
 	public class P31Error {
 		public string message;
